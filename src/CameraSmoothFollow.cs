@@ -9,6 +9,7 @@ public partial class CameraSmoothFollow : MonoBehaviour {
 	public float height = 5.0f;
 	public float heightDamping = 2.0f;
 	public float rotationDamping = 3.0f;
+	public Vector3 elevation;
     /// <summary>
     /// This starts enabled while CameraMouseOrbit starts disabled, and both flip on C, so on one
     /// camera the two take turns.

@@ -94,6 +94,9 @@ public class NetworkStartScene : MonoBehaviour
             string strTempo = "00:00:000";
             if (contaVoltas.voltas >= 1)
             {
+                // From the first stored crossing to the latest one; only nine are stored.
+                TimeSpan t = tempos[Math.Min(contaVoltas.voltas, 9) - 1] - tempos[0];
+                strTempo = t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00") + ":" + t.Milliseconds.ToString("000");
             }
 
             // atribui a informacao a tela response
