@@ -36,6 +36,8 @@ public static class Program
                     Frames(p.Length > 1 ? int.Parse(p[1]) : 1);
                     break;
                 case "key":
+                    if (!Enum.IsDefined(typeof(KeyCode), p[1]))
+                        throw new FormatException("no key '" + p[1] + "'");
                     KeyCode key = Enum.Parse<KeyCode>(p[1]);
                     Engine.keys.Add(key);
                     Frames(p.Length > 2 ? int.Parse(p[2]) : 1);

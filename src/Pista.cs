@@ -47,7 +47,7 @@ public static class Pista
 
     public static string[] getNomesPistas()
     {
-        return (string[])nomes.Clone();
+        return nomes;
     }
 
     static Vector3 centro(int linha, int coluna)
