@@ -128,8 +128,8 @@ public static class Program
         return new Vector3(F(p[i]), F(p[i + 1]), F(p[i + 2]));
     }
 
-    /// <summary>The screen: each active object with its position and what shows of it, then the
-    /// GUI labels of the last frame.</summary>
+    /// <summary>The screen: each active object with its position and what shows of it (a material
+    /// by name and colour), then the GUI labels and text fields of the last frame.</summary>
     static void Mostra()
     {
         Console.WriteLine("scene " + Engine.scene);
@@ -141,7 +141,11 @@ public static class Program
                 linha += " \"" + texto.text + "\"";
             Renderer renderer = obj.GetComponent<Renderer>();
             if (renderer != null)
-                linha += !renderer.enabled ? " hidden" : renderer.material == null ? " shown" : " shown #" + ColorUtility.ToHtmlStringRGB(renderer.material.color);
+            {
+                linha += !renderer.enabled ? " hidden" : " shown";
+                if (renderer.enabled && renderer.material != null)
+                    linha += (string.IsNullOrEmpty(renderer.material.name) ? "" : " " + renderer.material.name) + " #" + ColorUtility.ToHtmlStringRGB(renderer.material.color);
+            }
             Camera camera = obj.GetComponent<Camera>();
             if (camera != null)
                 linha += camera.enabled ? " camera on" : " camera off";

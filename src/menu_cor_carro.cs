@@ -29,11 +29,11 @@ public class menu_cor_carro : MonoBehaviour
         {
             Principal.nomePrincipal = PlayerPrefs.GetString("nome_principal");
         }
-        // All three channel keys must already exist. Parse and the ToString used on save both
+        // A channel that was never saved reads as 1, so a first run shows white. Parse and the ToString used on save both
         // follow the current culture, so the text round-trips on one machine.
-        float num = float.Parse(PlayerPrefs.GetString("cor_carro_principal_R"));
-        float num2 = float.Parse(PlayerPrefs.GetString("cor_carro_principal_G"));
-        float num3 = float.Parse(PlayerPrefs.GetString("cor_carro_principal_B"));
+        float num = float.Parse(PlayerPrefs.GetString("cor_carro_principal_R", "1"));
+        float num2 = float.Parse(PlayerPrefs.GetString("cor_carro_principal_G", "1"));
+        float num3 = float.Parse(PlayerPrefs.GetString("cor_carro_principal_B", "1"));
         Color color = new Color(num, num2, num3);
         Principal.corPrincipal = color;
         this.carro.SetColor("_Color", color);

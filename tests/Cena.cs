@@ -17,6 +17,7 @@ public abstract class Cena
         Principal.nPista = 0;
         Principal.voltas = 3;
         Principal.nomePrincipal = "";
+        Principal.corPrincipal = new Color();
         ChangeMap.ordinal = 0;
         NetworkEventos.isServer = false;
         NetworkEventos.serverLocation = "localhost";

@@ -91,6 +91,16 @@ public class MenusTests : Cena
     }
 
     [Fact]
+    public void DadosJogador_SemCorGravadaMostraBrancoEGravaUm()
+    {
+        Run("scene menu_dados_jogador", "frame");
+        Assert.Equal(new Color(1, 1, 1), Principal.corPrincipal);
+        Assert.Equal("FFFFFF", ColorUtility.ToHtmlStringRGB(Com<Renderer>("carro").material.color));
+        Run("key Return");
+        Assert.Equal(new[] { "1", "1", "1" }, new[] { "R", "G", "B" }.Select(c => PlayerPrefs.GetString("cor_carro_principal_" + c)));
+    }
+
+    [Fact]
     public void Paleta_LinhaEColunaDaCoordenadaComLimitesNoCliqueArrastoEToque()
     {
         Run("scene menu_dados_jogador", "click seletor_cores 1 0.95");

@@ -90,13 +90,14 @@ namespace UnityEngine
         public static GUISkin skin = new GUISkin();
         /// <summary>Recorded for the frame.</summary>
         public static void Label(Rect position, string text) { Engine.labels.Add(text); }
-        /// <summary>The text typed this frame, cut to maxLength, or else the text as it was.</summary>
+        /// <summary>The text typed this frame, cut to maxLength, or else the text as it was;
+        /// recorded for the frame like a label.</summary>
         public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
         {
-            if (Engine.typed == null)
-                return text;
-            text = Engine.typed.Length > maxLength ? Engine.typed.Substring(0, maxLength) : Engine.typed;
+            if (Engine.typed != null)
+                text = Engine.typed.Length > maxLength ? Engine.typed.Substring(0, maxLength) : Engine.typed;
             Engine.typed = null;
+            Engine.labels.Add(text);
             return text;
         }
     }
