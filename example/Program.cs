@@ -141,11 +141,7 @@ public static class Program
                 linha += " \"" + texto.text + "\"";
             Renderer renderer = obj.GetComponent<Renderer>();
             if (renderer != null)
-            {
-                linha += !renderer.enabled ? " hidden" : " shown";
-                if (renderer.enabled && renderer.material != null)
-                    linha += (string.IsNullOrEmpty(renderer.material.name) ? "" : " " + renderer.material.name) + " #" + ColorUtility.ToHtmlStringRGB(renderer.material.color);
-            }
+                linha += !renderer.enabled ? " hidden" : renderer.material == null ? " shown" : " shown " + renderer.material.name + " #" + ColorUtility.ToHtmlStringRGB(renderer.material.color);
             Camera camera = obj.GetComponent<Camera>();
             if (camera != null)
                 linha += camera.enabled ? " camera on" : " camera off";

@@ -29,7 +29,7 @@ public class menu_cor_carro : MonoBehaviour
         {
             Principal.nomePrincipal = PlayerPrefs.GetString("nome_principal");
         }
-        // A channel that was never saved reads as 1, so a first run shows white. Parse and the ToString used on save both
+        // An unsaved channel reads as 1 (white). Parse and the ToString used on save both
         // follow the current culture, so the text round-trips on one machine.
         float num = float.Parse(PlayerPrefs.GetString("cor_carro_principal_R", "1"));
         float num2 = float.Parse(PlayerPrefs.GetString("cor_carro_principal_G", "1"));
