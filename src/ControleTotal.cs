@@ -172,7 +172,7 @@ public class ControleTotal : MonoBehaviour {
         }
 
         String[] nomesPistas = Pista.getNomesPistas();
-        Pista.carregaPista(pista, nomesPistas[nPista]);
+        Pista.carregaPista(pista, nomesPistas[i]);
         Principal.nPista = i;
         Principal.CorridaTerminou = false;
         Principal.Valendo = true;

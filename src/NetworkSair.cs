@@ -5,8 +5,9 @@ public class NetworkSair : MonoBehaviour
 {
     void OnMouseDown()
     {
-        // Stops the race through the host's player; Escape does the same.
-        NetworkPlayer.getNetworkServerPlayer().PistaStop();
+        // Stops the race through the host's player; Escape does the same. A client has no host
+        // player, so there nothing happens.
+        NetworkPlayer.getNetworkServerPlayer()?.PistaStop();
     }
     // Update is called once per frame
     void Update()

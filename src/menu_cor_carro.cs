@@ -341,10 +341,10 @@ public class menu_cor_carro : MonoBehaviour
     }
     ;
     /// <summary>
-    /// While a finger is down, touch picking repeats every physics step, so dragging over the
+    /// While a finger is down, touch picking repeats every frame, so dragging over the
     /// selector keeps updating the colour. The mouse path reacts only to the press.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if (Util.KeyPressed(KeyCode.Return))
             clickOk();

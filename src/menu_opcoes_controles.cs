@@ -64,7 +64,7 @@ public class menu_opcoes_controles : MonoBehaviour {
 
 	}
 	
-	void FixedUpdate()
+	void Update()
 	{
 		if (Util.KeyPressed(KeyCode.Return))
 		{

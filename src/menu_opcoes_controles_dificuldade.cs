@@ -41,7 +41,7 @@ public class menu_opcoes_controles_dificuldade : MonoBehaviour {
             PlayerPrefs.SetInt("nivel", 10);
     }
 	
-	void FixedUpdate()
+	void Update()
 	{
 		if (Util.KeyPressed(KeyCode.Return))
 		{

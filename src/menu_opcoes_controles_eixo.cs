@@ -60,7 +60,7 @@ public class menu_opcoes_controles_eixo : MonoBehaviour {
 	/// of -1 to 1 maps to 0 to 1.8. Inverting the sign flips the direction, for example a reading
 	/// of 0.5 puts the marker at 1.35, or at 0.45 when inverted.
 	/// </summary>
-	void FixedUpdate()
+	void Update()
 	{
 		int sinal = opcao_inverter.GetComponent<Renderer>().enabled ? -1 : 1;
 		Util.setPositionX(opcao_quadrado_x.transform, 0.9f+0.9f*Input.acceleration.x*sinal);

@@ -80,6 +80,7 @@ public class MenusTests : Cena
         Assert.Equal("Ana", Principal.nomePrincipal);
         Assert.Equal("336699", ColorUtility.ToHtmlStringRGB(Com<Renderer>("carro").material.color));
 
+        Engine.frameStep = 0.01f;
         Run("click seletor_cores 0.53 0.9", "type " + new string('x', 40));
         Assert.Equal(new Color(0.2f, 0.4f, 0.2f), Principal.corPrincipal);
         Assert.Equal("336633", ColorUtility.ToHtmlStringRGB(Com<Renderer>("carro").material.color));
@@ -146,6 +147,7 @@ public class MenusTests : Cena
         Run("scene menu_opcoes-controles");
         Assert.True(Visivel("virar_inclinacao"));
         Assert.True(Visivel("acelerar_botoes"));
+        Engine.frameStep = 0.01f;
         Run("click virar_teclado", "click acelerar_automatico");
         Assert.False(Visivel("virar_inclinacao"));
         Assert.False(Visivel("acelerar_botoes"));
@@ -201,6 +203,7 @@ public class MenusTests : Cena
         Assert.Equal(1.8f, Obj("quadrado_y").transform.position.x, 4);
         Assert.Equal(0.9f, Obj("quadrado_z").transform.position.x, 4);
 
+        Engine.frameStep = 0.04f;
         Run("click eixo_y", "click inverter", "key Return");
         Assert.Equal("y", PlayerPrefs.GetString("rotacao_eixo"));
         Assert.Equal(0, PlayerPrefs.GetInt("rotacao_inverter"));
@@ -216,6 +219,7 @@ public class MenusTests : Cena
         Run("scene menu_opcoes-controles-dificuldade");
         Assert.True(Visivel("facil"));
         Assert.False(Visivel("dificil"));
+        Engine.frameStep = 0.01f;
         Run("click medio", "click ok");
         Assert.Equal(8, PlayerPrefs.GetInt("nivel"));
         Assert.Equal("menu_principal", Run("frame").Last());

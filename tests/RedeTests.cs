@@ -55,6 +55,13 @@ public class RedeTests : Cena
         Assert.Null(Obj("CameraNetwork/multiplayer/menu_ok"));
         Assert.True(Com<NetworkPlayer>("pista/carro").isLocalPlayer);
         Assert.Null(NetworkPlayer.getNetworkServerPlayer());
+
+        var saida = Console.Out;
+        var log = new System.IO.StringWriter();
+        Console.SetOut(log);
+        Run("key Escape", "click sair");
+        Console.SetOut(saida);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]

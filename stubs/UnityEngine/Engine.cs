@@ -23,6 +23,10 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static string scene;
         public static float frameStep = 0.02f;
+        /// <summary>FixedUpdate runs once for each fixedStep of scaled time that has passed, so
+        /// none, one or several times a frame.</summary>
+        const float fixedStep = 0.02f;
+        static float fixedTime;
         public static bool quit;
         /// <summary>The GUI labels of the last frame.</summary>
         public static readonly List<string> labels = new List<string>();
@@ -124,7 +128,8 @@ namespace UnityEngine
                     behaviour.started = true;
                     Send(behaviour, "Start");
                 }
-            Each("FixedUpdate");
+            for (fixedTime += Time.deltaTime; fixedTime >= fixedStep; fixedTime -= fixedStep)
+                Each("FixedUpdate");
             foreach (Action trigger in triggers)
                 trigger();
             if (mouse.target)
@@ -173,8 +178,9 @@ namespace UnityEngine
             mouseX = mouseY = 0;
             typed = scene = nextScene = null;
             quit = false;
-            Time.time = 0;
+            Time.time = fixedTime = 0;
             Time.timeScale = 1;
+            frameStep = 0.02f;
         }
 
         static void Remove(GameObject obj)
