@@ -12,10 +12,6 @@ public class menu_cor_carro : MonoBehaviour
     public GameObject seletor_cores;
     public string level;
 
-    public menu_cor_carro()
-    {
-    }
-
     private void Start()
     {
         lePreferenciaCor();
@@ -31,10 +27,10 @@ public class menu_cor_carro : MonoBehaviour
         }
         // An unsaved channel reads as 1 (white). Parse and the ToString used on save both
         // follow the current culture, so the text round-trips on one machine.
-        float num = float.Parse(PlayerPrefs.GetString("cor_carro_principal_R", "1"));
-        float num2 = float.Parse(PlayerPrefs.GetString("cor_carro_principal_G", "1"));
-        float num3 = float.Parse(PlayerPrefs.GetString("cor_carro_principal_B", "1"));
-        Color color = new Color(num, num2, num3);
+        float r = float.Parse(PlayerPrefs.GetString("cor_carro_principal_R", "1"));
+        float g = float.Parse(PlayerPrefs.GetString("cor_carro_principal_G", "1"));
+        float b = float.Parse(PlayerPrefs.GetString("cor_carro_principal_B", "1"));
+        Color color = new Color(r, g, b);
         Principal.corPrincipal = color;
         this.carro.SetColor("_Color", color);
     }
@@ -43,14 +39,9 @@ public class menu_cor_carro : MonoBehaviour
     {
         // Channels are saved as separate strings, each in 0..1.
         Color color = this.carro.GetColor("_Color");
-        string value = color.r.ToString();
-        Color color2 = this.carro.GetColor("_Color");
-        string value2 = color2.g.ToString();
-        Color color3 = this.carro.GetColor("_Color");
-        string value3 = color3.b.ToString();
-        PlayerPrefs.SetString("cor_carro_principal_R", value);
-        PlayerPrefs.SetString("cor_carro_principal_G", value2);
-        PlayerPrefs.SetString("cor_carro_principal_B", value3);
+        PlayerPrefs.SetString("cor_carro_principal_R", color.r.ToString());
+        PlayerPrefs.SetString("cor_carro_principal_G", color.g.ToString());
+        PlayerPrefs.SetString("cor_carro_principal_B", color.b.ToString());
         PlayerPrefs.SetString("nome_principal", Principal.nomePrincipal);
     }
 
@@ -348,10 +339,10 @@ public class menu_cor_carro : MonoBehaviour
     {
         if (Util.KeyPressed(KeyCode.Return))
             clickOk();
-        if ((UnityEngine.Input.touchCount > 0)) {
-            Camera mainCamera = UnityEngine.Camera.main;
+        if (Input.touchCount > 0) {
+            Camera mainCamera = Camera.main;
             Ray touchRay;
-            Touch touch = UnityEngine.Input.GetTouch(0);
+            Touch touch = Input.GetTouch(0);
             touchRay = mainCamera.ScreenPointToRay(touch.position);
             RaycastHit hit;
             if (Physics.Raycast(touchRay, out hit)) {
