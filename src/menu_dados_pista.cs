@@ -8,28 +8,23 @@ public class menu_dados_pista : MonoBehaviour
         // Names are cached in a static field so ProximaPista and PistaAnterior can wrap the index
         // without loading them again.
         menu_dados_pista.nomesPistas = Pista.getNomesPistas();
-        string text = menu_dados_pista.nomesPistas[Principal.nPista];
-        this.objNomePista.GetComponent<TextMesh>().text = text;
-        TextMesh component = this.objVoltas.GetComponent<TextMesh>();
-        string str;
-        int num = Principal.voltas;
-        int num2 = num;
-        num = num2;
-        component.text = str = string.Empty + num2;
-        Pista.carregaPista(this.objPista, text);
+        string nomePista = menu_dados_pista.nomesPistas[Principal.nPista];
+        this.objNomePista.GetComponent<TextMesh>().text = nomePista;
+        this.objVoltas.GetComponent<TextMesh>().text = string.Empty + Principal.voltas;
+        Pista.carregaPista(this.objPista, nomePista);
         // carregaPista must run first so rows and cols describe this track. The smaller of the two
         // fits wins. For 12 rows and 12 cols, min(0.5, 0.75) is 0.5, which becomes a scale of
         // 0.005.
-        float num3 = 6f / (float)Pista.rows;
+        float escalaW = 6f / Pista.rows;
 
-        float num4 = 9f / (float)Pista.cols;
-        float num5 = num3;
-        if (num5 > num4)
+        float escalaH = 9f / Pista.cols;
+        float escala = escalaW;
+        if (escala > escalaH)
         {
-            num5 = num4;
+            escala = escalaH;
         }
-        num5 *= 0.01f;
-        this.objPista.transform.localScale = new Vector3(num5, num5, num5);
+        escala *= 0.01f;
+        this.objPista.transform.localScale = new Vector3(escala, escala, escala);
     }
     public static void ProximaPista()
     {
