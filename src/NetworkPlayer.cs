@@ -40,13 +40,13 @@ public class NetworkPlayer : NetworkBehaviour
         // Clients cannot write SyncVars, so these go through Commands.
         if (isLocalPlayer)
         {
-            MoveCar moveCar = this.gameObject.GetComponent<MoveCar>();
+            MoveCar moveCar = GetComponent<MoveCar>();
             moveCar.isPrincipal = true;
             GetComponent<AudioListener>().enabled = true;
             CmdSetPlayerName(Principal.nomePrincipal);
             CmdSetPlayerColor(ColorUtility.ToHtmlStringRGB(Principal.corPrincipal)); // envia a cor para o server
-            cameraPrincipal.GetComponent<CameraSmoothFollow>().target = this.gameObject.transform;
-            cameraMapa.GetComponent<CameraSmoothFollow>().target = this.gameObject.transform;
+            cameraPrincipal.GetComponent<CameraSmoothFollow>().target = transform;
+            cameraMapa.GetComponent<CameraSmoothFollow>().target = transform;
 
             // Hides the label above your own car; other players still see it.
             Transform nameObj = transform.Find("PlayerName");
@@ -68,10 +68,6 @@ public class NetworkPlayer : NetworkBehaviour
 
     void Update()
     {
-        if (isLocalPlayer)
-        {
-        }
-
         // Only the host's own player changes the track. The assignment replicates to clients, but
         // the hook does not run on the server, so it is called directly.
         if (isServer && isLocalPlayer)
@@ -124,8 +120,8 @@ public class NetworkPlayer : NetworkBehaviour
         playerColor = rgb;
         // ToHtmlStringRGB gives hex without the '#', so it is added back before parsing.
         ColorUtility.TryParseHtmlString("#" + rgb, out color);
-        Transform playerCarCapower = transform.Find("f1carroCap");
-        Transform playerCar = playerCarCapower.Find("Carro");
+        Transform playerCarCap = transform.Find("f1carroCap");
+        Transform playerCar = playerCarCap.Find("Carro");
         MeshRenderer playerMeshRenderer = playerCar.GetComponent<MeshRenderer>();
         Shader shader = playerMeshRenderer.material.shader;
         // A fresh material built from the same shader. Only the colour is set; other properties of
@@ -266,8 +262,8 @@ public class NetworkPlayer : NetworkBehaviour
         GameObject pista = GameObject.Find("pista");
         Transform startPos = pista.transform.Find(nomeCarro);
         // Posicao is indexed from 1 here; index 0 is not used.
-        startPos.transform.localPosition = Pista.Posicao[pos];
-        Util.setEulerAngleY(startPos.transform, Pista.iniDir);
+        startPos.localPosition = Pista.Posicao[pos];
+        Util.setEulerAngleY(startPos, Pista.iniDir);
     }
 
     // coloca o player na pista
@@ -277,15 +273,12 @@ public class NetworkPlayer : NetworkBehaviour
     {
         // posicionando o player principal
         GameObject[] carros = GameObject.FindGameObjectsWithTag("carro");
-        GameObject[] startPos = GameObject.FindGameObjectsWithTag("start-pos");
         int x = 0;
         // Cars take slots in the order FindGameObjectsWithTag returns them, starting at
         // Posicao[1]. Each car needs its own entry after index 0.
         foreach (GameObject carro in carros)
         {
             x++;
-            NetworkPlayer player = carro.GetComponent<NetworkPlayer>();
-
             carro.transform.position = Pista.Posicao[x];
             Util.setEulerAngleY(carro.transform, Pista.iniDir);
             // Starting a race also resets every car's laps to 0.
