@@ -91,7 +91,6 @@ public class ControleTotal : MonoBehaviour {
     }
 
     void controlar(string nomeCarro){
-		GameObject pista = objRefPista;
 		GameObject[] carros = GameObject.FindGameObjectsWithTag ("carro");
 		MoveCar c;
 
@@ -100,7 +99,7 @@ public class ControleTotal : MonoBehaviour {
 			c = carro1.transform.GetComponent<MoveCar> ();
 			c.isPrincipal = false;
 		}
-		Transform n = pista.transform.Find (nomeCarro);
+		Transform n = objRefPista.transform.Find (nomeCarro);
 		// Transform.Find also finds inactive children, so a disabled car can be activated and
 		// taken over.
 		n.gameObject.SetActive (true);
@@ -111,19 +110,15 @@ public class ControleTotal : MonoBehaviour {
 	}
 	void reset_voltas()
 	{
-		GameObject[] gos;
-		gos = GameObject.FindGameObjectsWithTag("carro");
-		GameObject goFindClosest;
-		MoveCar mc;
-		foreach (GameObject carro in gos)
+		GameObject[] carros = GameObject.FindGameObjectsWithTag("carro");
+		foreach (GameObject carro in carros)
 		{
-			goFindClosest = carro;
-			mc = goFindClosest.transform.GetComponent<MoveCar>();
+			MoveCar mc = carro.transform.GetComponent<MoveCar>();
 			// The loop stops at the controlled car, so only cars listed before it are reset.
 			if ( mc.isPrincipal == true)
 				break;
 			mc.isBot = false; 
-			goFindClosest.transform.GetComponent<ContaVoltas>().voltas = 0;
+			carro.transform.GetComponent<ContaVoltas>().voltas = 0;
 		}
 	}
 
@@ -137,7 +132,7 @@ public class ControleTotal : MonoBehaviour {
 			ContaVoltas cv = carro1.transform.GetComponent<ContaVoltas>();
 			int pos = c.posicao-1;
 			if ( pos >= 0)
-				nomesCarros[c.posicao-1] = string.Empty + cv.voltas + ";" + c.pontoProx + ";" + c.posicao + ";" + carro1.name;
+				nomesCarros[pos] = cv.voltas + ";" + c.pontoProx + ";" + c.posicao + ";" + carro1.name;
 		}
 		return nomesCarros;
 	}
