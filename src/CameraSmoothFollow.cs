@@ -2,7 +2,7 @@ using UnityEngine;
 // Place the script in the Camera-Control group in the component menu
 [AddComponentMenu("Camera-Control/Smooth Follow")]
 
-public partial class CameraSmoothFollow : MonoBehaviour {
+public class CameraSmoothFollow : MonoBehaviour {
 	
 	public Transform target;
 	public float distance = 10.0f;
