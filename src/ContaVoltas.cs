@@ -29,7 +29,7 @@ public class ContaVoltas : MonoBehaviour {
 				if ( voltas >= 2 && voltas <= 9 )
 				{
 					var t = (tempos[voltas-1] - tempos[voltas-2]);
-					temposStr[voltas-1] = string.Empty + t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00") + ":" + t.Milliseconds.ToString("000");
+					temposStr[voltas-1] = t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00") + ":" + t.Milliseconds.ToString("000");
 				}
 			}
 			passouDepois = true;

@@ -106,10 +106,10 @@ public class NetworkStartScene : MonoBehaviour
             {
                 GameObject panel = dados_jogador[posicao];
                 panel.SetActive(true);
-                panel.transform.Find("posicao").GetComponent<TextMesh>().text = string.Empty + moveCar.posicao + "°";
+                panel.transform.Find("posicao").GetComponent<TextMesh>().text = moveCar.posicao + "°";
                 panel.transform.Find("minicar").GetComponent<MeshRenderer>().material.color = player.color;
-                panel.transform.Find("nome").GetComponent<TextMesh>().text = string.Empty + player.playerName;
-                panel.transform.Find("tempo").GetComponent<TextMesh>().text = string.Empty + strTempo;
+                panel.transform.Find("nome").GetComponent<TextMesh>().text = player.playerName;
+                panel.transform.Find("tempo").GetComponent<TextMesh>().text = strTempo;
             }
         }
     }

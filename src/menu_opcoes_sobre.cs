@@ -6,8 +6,6 @@ public class menu_opcoes_sobre : MonoBehaviour
 	
 	void Start()
 	{
-		// The version value is concatenated with an empty string to turn it into text for the
-		// mesh.
-		versao.GetComponent<TextMesh>().text=""+_versao.versao;
+		versao.GetComponent<TextMesh>().text=_versao.versao;
 	}
 }
